@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Audio;
 using EasyStorage;
-using AvatarCustomAnimation;
 
 namespace Dodge
 {

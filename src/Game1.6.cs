@@ -11,8 +11,6 @@ using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 
-using AvatarExtras;
-using AvatarCustomAnimation;
 #endregion
 
 

@@ -9,7 +9,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Storage;
 
-using AvatarCustomAnimation;
 
 #endregion
 
@@ -157,6 +156,8 @@ namespace Dodge
         {
             // Pink should never show once the sky and terrain cover the frame.
             GraphicsDevice.Clear(Color.Pink);
+            // The menus turn the lens flare off; play turns it back on.
+            lensFlare.Enabled = true;
             GraphicsDevice.RenderState.DepthBufferEnable = true;
             GraphicsDevice.RenderState.AlphaBlendEnable = false;
             GraphicsDevice.RenderState.AlphaTestEnable = false;

@@ -173,7 +173,8 @@ namespace Dodge
             Solo = 0,
             LocalMulti = 1,
             Live = 2,
-            SystemLink = 3
+            SystemLink = 3,
+            None = 4
 
         }
 

@@ -64,34 +64,9 @@ namespace Dodge
         bool networkGameLeaveScreen;
 
         // Game State
-        enum GameState
-        { 
-            StartScreen,
-            MainMenu,
-            ModeSelect,
-            Lobby,
-            PlayersScreen,
-            PracticeSelect,
-            LevelSelect,
-            LoadLevel,
-            GameActive,
-            LevelCancel,
-            Highscores,
-            Purchase,
-            Quit
-        }
-
         GameState gameState;
 
         // Game Mode
-        public enum GameMode
-        { 
-            Solo,
-            MultiPlayer,
-            SystemLink,
-            Live
-        }
-
         GameMode gameMode;
 
         bool practiceMode = false;
@@ -542,6 +517,7 @@ namespace Dodge
             
             // Controller info
             player.Update();
+            keyboardState = Keyboard.GetState();
 
             // Controller no longer connected or Guide is active
             if (!player.gamePadState.IsConnected || Guide.IsVisible == true)

@@ -1,0 +1,1 @@
+// Placeholder for the water effect: the stand-in renderer takes any technique and parameter.
