@@ -54,9 +54,12 @@ namespace EasyStorage
         bool promptRequested;
 
         public event EventHandler DeviceSelected;
+        // The console's one device is neither cancelled nor removed, so these are never raised.
+#pragma warning disable 67
         public event EventHandler<SaveDeviceEventArgs> DeviceSelectorCanceled;
         public event EventHandler<SaveDeviceEventArgs> DeviceDisconnected;
         public event EventHandler<SaveDevicePromptEventArgs> DeviceReselectPromptClosed;
+#pragma warning restore 67
 
         public bool Enabled { get { return true; } }
 

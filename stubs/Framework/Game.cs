@@ -110,6 +110,7 @@ namespace Microsoft.Xna.Framework
 
         public Game()
         {
+            Net.NetworkSession.ForgetInviteHandlers();
             Components = new GameComponentCollection();
             Content = new ContentManager(null);
         }

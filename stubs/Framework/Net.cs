@@ -319,6 +319,12 @@ namespace Microsoft.Xna.Framework.Net
             pendingInvite = new KeyValuePair<Shared, SignedInGamer>(session.shared, gamer);
         }
 
+        /// <summary>A new game starts on a fresh console: earlier games no longer hear invites.</summary>
+        internal static void ForgetInviteHandlers()
+        {
+            InviteAccepted = null;
+        }
+
         internal static void RaisePendingInvite()
         {
             if (pendingInvite == null) return;
