@@ -21,7 +21,7 @@ namespace Microsoft.Xna.Framework
         public static int Frame;
 
         internal static readonly bool[] Connected = { true, true, true, true };
-        internal static readonly HashSet<string>[] Held = { new HashSet<string>(), new HashSet<string>(), new HashSet<string>(), new HashSet<string>() };
+        internal static readonly Buttons[] Held = new Buttons[4];
         internal static readonly HashSet<Keys> HeldKeys = new HashSet<Keys>();
         internal static readonly Vector2[] Vibrations = new Vector2[4];
 
@@ -48,7 +48,7 @@ namespace Microsoft.Xna.Framework
             lastScreen = null;
             screen.Clear();
             frames.Clear();
-            for (int i = 0; i < 4; i++) { Connected[i] = true; Held[i].Clear(); Vibrations[i] = Vector2.Zero; }
+            for (int i = 0; i < 4; i++) { Connected[i] = true; Held[i] = 0; Vibrations[i] = Vector2.Zero; }
             HeldKeys.Clear();
             typedLines = null;
             if (In == Console.In && !Console.IsInputRedirected)
@@ -110,7 +110,7 @@ namespace Microsoft.Xna.Framework
 
         static void Release()
         {
-            for (int i = 0; i < 4; i++) Held[i].Clear();
+            for (int i = 0; i < 4; i++) Held[i] = 0;
             HeldKeys.Clear();
         }
 
@@ -155,21 +155,25 @@ namespace Microsoft.Xna.Framework
                     pad = command[0] - '1';
                     control = command.Substring(2);
                 }
-                if (Array.IndexOf(Controls, control) < 0)
+                Buttons button;
+                if (!Controls.TryGetValue(control, out button))
                 {
                     Console.Error.WriteLine("unknown command: " + line);
                     return;
                 }
-                hold = delegate() { Release(); Held[pad].Add(control); };
+                hold = delegate() { Release(); Held[pad] = button; };
             }
             for (int i = 0; i < count; i++) frames.Enqueue(hold);
             frames.Enqueue(Release);
         }
 
-        static readonly string[] Controls =
+        static readonly Dictionary<string, Buttons> Controls = new Dictionary<string, Buttons>
         {
-            "A", "B", "X", "Y", "Start", "Back", "DPadUp", "DPadDown", "DPadLeft", "DPadRight",
-            "StickLeft", "StickRight", "StickUp", "StickDown"
+            { "A", Buttons.A }, { "B", Buttons.B }, { "X", Buttons.X }, { "Y", Buttons.Y },
+            { "Start", Buttons.Start }, { "Back", Buttons.Back },
+            { "DPadUp", Buttons.DPadUp }, { "DPadDown", Buttons.DPadDown }, { "DPadLeft", Buttons.DPadLeft }, { "DPadRight", Buttons.DPadRight },
+            { "StickLeft", Buttons.LeftThumbstickLeft }, { "StickRight", Buttons.LeftThumbstickRight },
+            { "StickUp", Buttons.LeftThumbstickUp }, { "StickDown", Buttons.LeftThumbstickDown }
         };
     }
 }

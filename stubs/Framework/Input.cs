@@ -22,6 +22,25 @@ namespace Microsoft.Xna.Framework.Input
         Right
     }
 
+    [Flags]
+    public enum Buttons
+    {
+        A = 1,
+        B = 2,
+        X = 4,
+        Y = 8,
+        Start = 16,
+        Back = 32,
+        DPadUp = 64,
+        DPadDown = 128,
+        DPadLeft = 256,
+        DPadRight = 512,
+        LeftThumbstickLeft = 1024,
+        LeftThumbstickRight = 2048,
+        LeftThumbstickUp = 4096,
+        LeftThumbstickDown = 8192
+    }
+
     public struct GamePadButtons
     {
         public ButtonState A { get; internal set; }
@@ -47,43 +66,57 @@ namespace Microsoft.Xna.Framework.Input
 
     public struct GamePadState
     {
-        public bool IsConnected { get; internal set; }
-        public GamePadButtons Buttons { get; internal set; }
-        public GamePadDPad DPad { get; internal set; }
-        public GamePadThumbSticks ThumbSticks { get; internal set; }
+        /// <summary>A connected pad with its sticks and triggers where given and these buttons pressed.</summary>
+        public GamePadState(Vector2 leftThumbStick, Vector2 rightThumbStick, float leftTrigger, float rightTrigger, params Buttons[] buttons) : this()
+        {
+            Buttons pressed = 0;
+            foreach (Buttons button in buttons) pressed |= button;
+
+            GamePadButtons padButtons = new GamePadButtons();
+            padButtons.A = State(pressed, Input.Buttons.A);
+            padButtons.B = State(pressed, Input.Buttons.B);
+            padButtons.X = State(pressed, Input.Buttons.X);
+            padButtons.Y = State(pressed, Input.Buttons.Y);
+            padButtons.Start = State(pressed, Input.Buttons.Start);
+            padButtons.Back = State(pressed, Input.Buttons.Back);
+            GamePadDPad dPad = new GamePadDPad();
+            dPad.Up = State(pressed, Input.Buttons.DPadUp);
+            dPad.Down = State(pressed, Input.Buttons.DPadDown);
+            dPad.Left = State(pressed, Input.Buttons.DPadLeft);
+            dPad.Right = State(pressed, Input.Buttons.DPadRight);
+            GamePadThumbSticks thumbSticks = new GamePadThumbSticks();
+            thumbSticks.Left = leftThumbStick;
+
+            IsConnected = true;
+            Buttons = padButtons;
+            DPad = dPad;
+            ThumbSticks = thumbSticks;
+        }
+
+        public bool IsConnected { get; private set; }
+        public GamePadButtons Buttons { get; private set; }
+        public GamePadDPad DPad { get; private set; }
+        public GamePadThumbSticks ThumbSticks { get; private set; }
+
+        static ButtonState State(Buttons pressed, Buttons button)
+        {
+            return (pressed & button) != 0 ? ButtonState.Pressed : ButtonState.Released;
+        }
     }
 
     public static class GamePad
     {
+        /// <summary>The pad as the Host's script holds it this frame; the stick pushed fully.</summary>
         public static GamePadState GetState(PlayerIndex playerIndex)
         {
             int pad = (int)playerIndex;
-            GamePadState state = new GamePadState();
             if (!Host.Connected[pad])
             {
-                return state;
+                return new GamePadState();
             }
-
-            GamePadButtons buttons = new GamePadButtons();
-            buttons.A = Button(pad, "A");
-            buttons.B = Button(pad, "B");
-            buttons.X = Button(pad, "X");
-            buttons.Y = Button(pad, "Y");
-            buttons.Start = Button(pad, "Start");
-            buttons.Back = Button(pad, "Back");
-            GamePadDPad dPad = new GamePadDPad();
-            dPad.Up = Button(pad, "DPadUp");
-            dPad.Down = Button(pad, "DPadDown");
-            dPad.Left = Button(pad, "DPadLeft");
-            dPad.Right = Button(pad, "DPadRight");
-            GamePadThumbSticks thumbSticks = new GamePadThumbSticks();
-            thumbSticks.Left = new Vector2(Axis(pad, "StickRight", "StickLeft"), Axis(pad, "StickUp", "StickDown"));
-
-            state.IsConnected = true;
-            state.Buttons = buttons;
-            state.DPad = dPad;
-            state.ThumbSticks = thumbSticks;
-            return state;
+            Buttons held = Host.Held[pad];
+            Vector2 stick = new Vector2(Axis(held, Buttons.LeftThumbstickRight, Buttons.LeftThumbstickLeft), Axis(held, Buttons.LeftThumbstickUp, Buttons.LeftThumbstickDown));
+            return new GamePadState(stick, Vector2.Zero, 0, 0, held);
         }
 
         /// <summary>Runs the pad's two motors; prints the speeds when they change.</summary>
@@ -99,14 +132,9 @@ namespace Microsoft.Xna.Framework.Input
             return Host.Connected[pad];
         }
 
-        static ButtonState Button(int pad, string control)
+        static float Axis(Buttons held, Buttons positive, Buttons negative)
         {
-            return Host.Held[pad].Contains(control) ? ButtonState.Pressed : ButtonState.Released;
-        }
-
-        static float Axis(int pad, string positive, string negative)
-        {
-            return (Host.Held[pad].Contains(positive) ? 1f : 0f) - (Host.Held[pad].Contains(negative) ? 1f : 0f);
+            return ((held & positive) != 0 ? 1f : 0f) - ((held & negative) != 0 ? 1f : 0f);
         }
     }
 

@@ -94,6 +94,10 @@ namespace Dodge.Tests
             Assert.Equal("Gamer1", saved.soloPlayersNames[0]);
             Assert.True(saved.soloPlayersScores[0] > 0);
             Assert.True(GameRun.FrameOf(output, "1st | 1st | Gamer1 | Gamer1 | " + saved.soloPlayersScores[0], menu) > menu);
+
+            // A new start loads the table back
+            string restart = GameRun.Play(GameRun.ToMainMenu + "key:Down\nkey:Enter\nwait 5\n", keepSaves: true);
+            Assert.Contains("screen: [menuBG] | Solo | Solo | [highScoreBox] | [SideButtonLeft] | [SideButtonRight] | 1st | 1st | Gamer1 | Gamer1 | " + saved.soloPlayersScores[0] + " | ", restart);
         }
 
         [Fact]
