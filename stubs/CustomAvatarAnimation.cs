@@ -1,6 +1,7 @@
 // Replacement for the custom avatar animation library, written from the game's calls: keyframed
 // animations of the avatar's bones, loaded through their own content reader, and a player that
-// steps through one of them. A blank animation (an empty file) has no keyframes.
+// steps through one of them (nothing draws the avatars' bones here). A blank animation (an empty
+// file) has no keyframes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -53,30 +54,24 @@ namespace CustomAvatarAnimation
         }
     }
 
-    /// <summary>Plays one animation: its position in time and each bone's latest transform.</summary>
+    /// <summary>Plays one animation: where in its length it stands.</summary>
     public class CustomAvatarAnimationPlayer
     {
-        public const int BoneCount = 71;
-
         readonly CustomAvatarAnimationData animation;
 
         public CustomAvatarAnimationPlayer(CustomAvatarAnimationData animation)
         {
             this.animation = animation;
-            BoneTransforms = new Matrix[BoneCount];
-            Reset();
         }
 
         public TimeSpan CurrentPosition { get; private set; }
-        public Matrix[] BoneTransforms { get; private set; }
 
         public void Reset()
         {
             CurrentPosition = TimeSpan.Zero;
-            for (int i = 0; i < BoneCount; i++) BoneTransforms[i] = Matrix.Identity;
         }
 
-        /// <summary>Moves on by the elapsed time, looping or holding at the end, and applies the keyframes passed.</summary>
+        /// <summary>Moves on by the elapsed time, looping or holding at the end.</summary>
         public void Update(TimeSpan elapsedTime, bool loop)
         {
             TimeSpan position = CurrentPosition + elapsedTime;
@@ -87,13 +82,6 @@ namespace CustomAvatarAnimation
                     : animation.Length;
             }
             CurrentPosition = position;
-            foreach (Keyframe keyframe in animation.Keyframes)
-            {
-                if (keyframe.Time <= position && keyframe.Bone < BoneCount)
-                {
-                    BoneTransforms[keyframe.Bone] = keyframe.Transform;
-                }
-            }
         }
     }
 }

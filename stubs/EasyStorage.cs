@@ -10,7 +10,6 @@ namespace EasyStorage
 {
     public enum Language
     {
-        English,
         French
     }
 
@@ -27,7 +26,6 @@ namespace EasyStorage
     public enum SaveDeviceEventResponse
     {
         Nothing,
-        Prompt,
         Force
     }
 

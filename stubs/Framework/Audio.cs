@@ -8,7 +8,6 @@ namespace Microsoft.Xna.Framework.Audio
 {
     public enum AudioStopOptions
     {
-        AsAuthored,
         Immediate
     }
 

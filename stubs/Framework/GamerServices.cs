@@ -13,10 +13,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 {
     public enum MessageBoxIcon
     {
-        None,
-        Error,
-        Warning,
-        Alert
+        None
     }
 
     public class GamerServicesComponent : GameComponent

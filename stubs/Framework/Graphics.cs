@@ -31,7 +31,6 @@ namespace Microsoft.Xna.Framework.Graphics
     public enum TextureAddressMode
     {
         Wrap,
-        Mirror,
         Clamp
     }
 
@@ -42,8 +41,6 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public enum SpriteBlendMode
     {
-        None,
-        AlphaBlend,
         Additive
     }
 
@@ -55,8 +52,7 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public enum PrimitiveType
     {
-        TriangleList,
-        TriangleStrip
+        TriangleList
     }
 
     public class RenderState
@@ -236,7 +232,6 @@ namespace Microsoft.Xna.Framework.Graphics
     public class EffectParameter
     {
         public void SetValue(float value) { }
-        public void SetValue(Vector3 value) { }
         public void SetValue(Matrix value) { }
         public void SetValue(Matrix[] value) { }
         public void SetValue(Texture value) { }

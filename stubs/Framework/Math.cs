@@ -6,9 +6,6 @@ namespace Microsoft.Xna.Framework
 {
     public static class MathHelper
     {
-        public const float Pi = (float)Math.PI;
-        public const float TwoPi = (float)(Math.PI * 2);
-
         public static float ToRadians(float degrees) { return degrees * (float)(Math.PI / 180.0); }
         public static float Lerp(float value1, float value2, float amount) { return value1 + (value2 - value1) * amount; }
         public static float Clamp(float value, float min, float max) { return Math.Max(min, Math.Min(max, value)); }
@@ -26,16 +23,11 @@ namespace Microsoft.Xna.Framework
         public float X, Y;
 
         public Vector2(float x, float y) { X = x; Y = y; }
-        public Vector2(float value) { X = value; Y = value; }
 
         public static Vector2 Zero { get { return new Vector2(0, 0); } }
-        public static Vector2 One { get { return new Vector2(1, 1); } }
-
-        public float Length() { return (float)Math.Sqrt(X * X + Y * Y); }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.X + b.X, a.Y + b.Y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.X - b.X, a.Y - b.Y); }
-        public static Vector2 operator -(Vector2 a) { return new Vector2(-a.X, -a.Y); }
         public static Vector2 operator *(Vector2 a, float s) { return new Vector2(a.X * s, a.Y * s); }
         public static Vector2 operator *(float s, Vector2 a) { return new Vector2(a.X * s, a.Y * s); }
         public static Vector2 operator /(Vector2 a, float s) { return new Vector2(a.X / s, a.Y / s); }
@@ -54,7 +46,6 @@ namespace Microsoft.Xna.Framework
 
         public static Vector3 Zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 Up { get { return new Vector3(0, 1, 0); } }
-        public static Vector3 Forward { get { return new Vector3(0, 0, -1); } }
 
         public float Length() { return (float)Math.Sqrt(X * X + Y * Y + Z * Z); }
 

@@ -15,24 +15,19 @@ namespace Microsoft.Xna.Framework.Net
 {
     public enum NetworkSessionType
     {
-        Local,
         SystemLink,
         PlayerMatch
     }
 
     public enum SendDataOptions
     {
-        None,
-        Reliable,
         InOrder,
         ReliableInOrder
     }
 
     public enum NetworkSessionEndReason
     {
-        ClientSignedOut,
-        HostEndedSession,
-        Disconnected
+        HostEndedSession
     }
 
     public class NetworkSessionProperties
@@ -221,8 +216,9 @@ namespace Microsoft.Xna.Framework.Net
         }
 
         static readonly List<Shared> sessions = new List<Shared>();
+        // an invite accepted but not yet raised, and the one raised that JoinInvited joins
         static KeyValuePair<Shared, SignedInGamer>? pendingInvite;
-        static Shared invitedSession;
+        static KeyValuePair<Shared, SignedInGamer>? acceptedInvite;
 
         internal readonly Shared shared;
         internal readonly List<LocalNetworkGamer> locals = new List<LocalNetworkGamer>();
@@ -290,16 +286,14 @@ namespace Microsoft.Xna.Framework.Net
 
         public static NetworkSession JoinInvited(int maxLocalGamers)
         {
-            if (invitedSession == null)
+            if (acceptedInvite == null)
             {
                 throw new InvalidOperationException("No invite has been accepted.");
             }
-            Shared shared = invitedSession;
-            invitedSession = null;
-            return JoinShared(shared, new[] { pendingInviteGamer });
+            KeyValuePair<Shared, SignedInGamer> invite = acceptedInvite.Value;
+            acceptedInvite = null;
+            return JoinShared(invite.Key, new[] { invite.Value });
         }
-
-        static SignedInGamer pendingInviteGamer;
 
         static NetworkSession JoinShared(Shared shared, IEnumerable<SignedInGamer> localGamers)
         {
@@ -328,10 +322,9 @@ namespace Microsoft.Xna.Framework.Net
         internal static void RaisePendingInvite()
         {
             if (pendingInvite == null) return;
-            invitedSession = pendingInvite.Value.Key;
-            pendingInviteGamer = pendingInvite.Value.Value;
+            acceptedInvite = pendingInvite;
             pendingInvite = null;
-            if (InviteAccepted != null) InviteAccepted(null, new InviteAcceptedEventArgs(pendingInviteGamer));
+            if (InviteAccepted != null) InviteAccepted(null, new InviteAcceptedEventArgs(acceptedInvite.Value.Value));
         }
 
         internal NetworkGamer GamerFor(SignedInGamer gamer)

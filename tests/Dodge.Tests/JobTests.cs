@@ -66,6 +66,7 @@ namespace Dodge.Tests
                 Assert.True(GameRun.FrameOf(trial, powerUp) > started);
             }
             Assert.Contains("124ft", trial);
+            Assert.Contains("| [black] | [glow] | [flare1] | [flare2] | [flare3]", trial);
             int complete = GameRun.FrameOf(trial, "Level  Complete");
             Assert.True(complete > started);
             Assert.DoesNotContain("cue hit", trial);
