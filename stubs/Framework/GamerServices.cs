@@ -103,8 +103,9 @@ namespace Microsoft.Xna.Framework.GamerServices
         /// <summary>The stand-in's profiles have their avatars at hand, so this completes at once.</summary>
         public static IAsyncResult BeginGetFromGamer(Gamer gamer, AsyncCallback callback, object state)
         {
+            // The same avatar for the same gamer every time
             byte[] data = new byte[1021];
-            new Random(gamer.Gamertag.GetHashCode()).NextBytes(data);
+            for (int i = 0; i < data.Length; i++) data[i] = (byte)(gamer.Gamertag[i % gamer.Gamertag.Length] + i);
             return Guide.Completed(new AvatarDescription(data), callback, state);
         }
 

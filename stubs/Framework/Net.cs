@@ -140,25 +140,23 @@ namespace Microsoft.Xna.Framework.Net
         /// <summary>Sends to every gamer in the session, this one included.</summary>
         public void SendData(PacketWriter data, SendDataOptions options)
         {
-            byte[] packet = data.TakePacket();
-            foreach (NetworkSession view in session.shared.views)
-            {
-                foreach (LocalNetworkGamer gamer in view.locals)
-                {
-                    gamer.Deliver(signedInGamer, packet);
-                }
-            }
-            session.bytesSent += packet.Length;
+            Send(data, null);
         }
 
         public void SendData(PacketWriter data, SendDataOptions options, NetworkGamer recipient)
+        {
+            Send(data, recipient.signedInGamer);
+        }
+
+        /// <summary>Delivers the writer's packet to the local gamers of every view, or only to the one given.</summary>
+        void Send(PacketWriter data, SignedInGamer recipient)
         {
             byte[] packet = data.TakePacket();
             foreach (NetworkSession view in session.shared.views)
             {
                 foreach (LocalNetworkGamer gamer in view.locals)
                 {
-                    if (gamer.signedInGamer == recipient.signedInGamer) gamer.Deliver(signedInGamer, packet);
+                    if (recipient == null || gamer.signedInGamer == recipient) gamer.Deliver(signedInGamer, packet);
                 }
             }
             session.bytesSent += packet.Length;
