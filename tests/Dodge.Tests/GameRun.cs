@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
@@ -17,7 +18,8 @@ namespace Dodge.Tests
         // Start screen to main menu, and the frames a menu needs before it takes input
         public const string ToMainMenu = "wait 150\nStart\nwait 60\n";
         public const string ToLevelOne = ToMainMenu + "key:Enter\nwait 60\nkey:Enter\nwait 60\nkey:Enter\n";
-        public static readonly string SaveFolder = Path.Combine("SavedGames", "Impossibly Dodgeable - Save Data");
+        // The one container folder the game makes under SavedGames when it chooses the save device
+        public static string SaveFolder => Directory.GetDirectories("SavedGames").Single();
 
         public static string Play(string script, bool fullGame = false, bool keepSaves = false)
         {

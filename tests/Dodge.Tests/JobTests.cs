@@ -104,7 +104,7 @@ namespace Dodge.Tests
         [Fact]
         public void HighScoreTablesSwitchAndLoadAfterARestart()
         {
-            Directory.CreateDirectory(GameRun.SaveFolder);
+            GameRun.Play(GameRun.ToMainMenu);
             SaveData saved = new SaveData();
             saved.soloPlayersNames = Enumerable.Repeat("Solo Ace", 20).ToList();
             saved.soloPlayersScores = Enumerable.Range(0, 20).Select(i => 900 - i).ToList();
