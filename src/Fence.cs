@@ -36,10 +36,10 @@ namespace Dodge
         {
             List<Matrix> transforms = new List<Matrix>();
             float[] edges = { -Avatar.TrackHalfWidth, Avatar.TrackHalfWidth };
+            int count = (int)((heightMapInfo.maxZ - heightMapInfo.minZ) / Spacing) + 1;
 
             foreach (float x in edges)
             {
-                int count = (int)((heightMapInfo.maxZ - heightMapInfo.minZ) / Spacing) + 1;
                 for (int i = 0; i < count; i++)
                 {
                     Vector3 position = new Vector3(x, 0, heightMapInfo.minZ + i * Spacing);
