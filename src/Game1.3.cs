@@ -250,7 +250,7 @@ namespace Dodge
                 // goes out first.
                 networking.UpdateGame(totalTime, player.name, avatar1.Description, 
                 avatar1.Position, input1.AvatarDirection, avatar1.jumping, // gamerData
-                (short)player.lives, (short)player.score, (short)level.levelNumber, // playerData
+                (short)player.lives, (int)player.score, (short)level.levelNumber, // playerData
                 levelPosition, movementSpeed, 
                 level.invicibleUpHit, level.lifeUpHit, level.scoreUpHit, level.speedUpHit); // levelData            
 

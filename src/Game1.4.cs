@@ -124,12 +124,14 @@ namespace Dodge
                     }
 
                     // The local state goes out before remote data is read, so peers get this
-                    // frame's position, lives, score, level and power-up flags. Lives, score and
-                    // level number are cast to short to fit the message.
-                    networking.UpdateGame(totalTime, player.name, avatar1.Description, avatar1.Position, input1.AvatarDirection, avatar1.jumping, (short)player.lives, (short)player.score, (short)level.levelNumber, levelPosition, movementSpeed, level.invicibleUpHit, level.lifeUpHit, level.scoreUpHit, level.speedUpHit);
+                    // frame's position, lives, score, level and power-up flags. Lives and level
+                    // number are cast to short to fit the message, and the score to int.
+                    networking.UpdateGame(totalTime, player.name, avatar1.Description, avatar1.Position, input1.AvatarDirection, avatar1.jumping, (short)player.lives, (int)player.score, (short)level.levelNumber, levelPosition, movementSpeed, level.invicibleUpHit, level.lifeUpHit, level.scoreUpHit, level.speedUpHit);
 
                     if (networking.networkSession != null)
                     {
+                        // The scores are saved after the loop, once every slot is filled again.
+                        bool hostLeft = false;
                         foreach (NetworkGamer gamer in networking.networkSession.AllGamers)
                         {
                             // The Tag is cast with "as" and used without a null check. Every gamer
@@ -307,23 +309,7 @@ namespace Dodge
                                 // host has left the game
                                 if (netGamer.hostLevelNoData == 0)
                                 {
-                                    if (gameMode == Game1.GameMode.SystemLink)
-                                    {
-                                        linkHighScores.AddNewScore(player.name, (int)player.score);
-                                        linkHighScores.AddNewScore(networkPlayer2Name, networkPlayer2Score);
-                                        linkHighScores.AddNewScore(networkPlayer3Name, networkPlayer3Score);
-                                        linkHighScores.AddNewScore(networkPlayer4Name, networkPlayer4Score);
-                                        SaveGame();
-                                    }
-                                    if (gameMode == Game1.GameMode.Live)
-                                    {
-                                        liveHighScores.AddNewScore(player.name, (int)player.score);
-                                        liveHighScores.AddNewScore(networkPlayer2Name, networkPlayer2Score);
-                                        liveHighScores.AddNewScore(networkPlayer3Name, networkPlayer3Score);
-                                        liveHighScores.AddNewScore(networkPlayer4Name, networkPlayer4Score);
-                                        SaveGame();
-                                    }
-
+                                    hostLeft = true;
                                     level.levelNumber = 0;
                                     gameState = GameState.PlayersScreen;
                                 }
@@ -362,6 +348,26 @@ namespace Dodge
                                 // This flag is cleared after it is read, so the position and speed
                                 // sync above acts only once for each host message.
                                 netGamer.hostUpdated = false;
+                            }
+                        }
+                        // host has left the game
+                        if (hostLeft)
+                        {
+                            if (gameMode == Game1.GameMode.SystemLink)
+                            {
+                                linkHighScores.AddNewScore(player.name, (int)player.score);
+                                linkHighScores.AddNewScore(networkPlayer2Name, networkPlayer2Score);
+                                linkHighScores.AddNewScore(networkPlayer3Name, networkPlayer3Score);
+                                linkHighScores.AddNewScore(networkPlayer4Name, networkPlayer4Score);
+                                SaveGame();
+                            }
+                            if (gameMode == Game1.GameMode.Live)
+                            {
+                                liveHighScores.AddNewScore(player.name, (int)player.score);
+                                liveHighScores.AddNewScore(networkPlayer2Name, networkPlayer2Score);
+                                liveHighScores.AddNewScore(networkPlayer3Name, networkPlayer3Score);
+                                liveHighScores.AddNewScore(networkPlayer4Name, networkPlayer4Score);
+                                SaveGame();
                             }
                         }
                     }
@@ -462,7 +468,7 @@ namespace Dodge
             {
                 if (gameMode == Game1.GameMode.SystemLink || gameMode == Game1.GameMode.Live)
                 {
-                    networking.UpdateGame(totalTime, player.name, avatar1.Description, avatar1.Position, input1.AvatarDirection, avatar1.jumping, (short)player.lives, (short)player.score, (short)level.levelNumber, levelPosition, movementSpeed, level.invicibleUpHit, level.lifeUpHit, level.scoreUpHit, level.speedUpHit);
+                    networking.UpdateGame(totalTime, player.name, avatar1.Description, avatar1.Position, input1.AvatarDirection, avatar1.jumping, (short)player.lives, (int)player.score, (short)level.levelNumber, levelPosition, movementSpeed, level.invicibleUpHit, level.lifeUpHit, level.scoreUpHit, level.speedUpHit);
                 }
                 if (networking.networkSession != null)
                 {

@@ -7,7 +7,8 @@ namespace Dodge
 {
     /// <summary>
     /// Tag of each gamer in a network session: what is known of that gamer, and the last data
-    /// sent or received for it. Lives, score and level numbers are shorts, as they go on the wire.
+    /// sent or received for it. Lives and level numbers are shorts and the score an int, as they
+    /// go on the wire.
     /// </summary>
     class NetworkData
     {
@@ -26,7 +27,7 @@ namespace Dodge
         public float avatarDirectionData;
         public bool avatarJumpingData;
         public short livesData;
-        public short scoreData;
+        public int scoreData;
 
         // level data
         public short levelNoData;

@@ -308,7 +308,7 @@ namespace Dodge
 
 		public void UpdateGame(float totalTime,
 								string playerName, AvatarDescription avatarDescription, Vector3 avatarPosition,
-								float avatarDirection, bool avatarJumping, short lives, short score, 
+								float avatarDirection, bool avatarJumping, short lives, int score, 
 								short levelNo, float levelPosition, float movementSpeed,
 								List<bool> invicibleUpHit, List<bool> lifeUpHit, List<bool> scoreUpHit, List<bool> speedUpHit)
 		{
@@ -413,16 +413,15 @@ namespace Dodge
 					}
 
 					gamerTagRemote.gamerDetailsSent = true;
-					// The packet is sent only to this remote gamer and only in this branch; when
-					// the branch is skipped, the header already written stays in the writer and
-					// goes out in front of the next packet sent.
-					gamer.SendData(packetWriter, SendDataOptions.ReliableInOrder, remoteGamer);
 				}
+				// The packet is sent only to this remote gamer, with or without the avatar bytes,
+				// so no header is left in the writer to go out in front of the next packet.
+				gamer.SendData(packetWriter, SendDataOptions.ReliableInOrder, remoteGamer);
 			}
 		}
 
 		public void WritePlayerData(short PacketType, LocalNetworkGamer gamer,
-			Vector3 avatarPosition, float avatarDirection, bool avatarJumping, short lives, short score)
+			Vector3 avatarPosition, float avatarDirection, bool avatarJumping, short lives, int score)
 		{
 			NetworkData gamerTagLocal = gamer.Tag as NetworkData;
 
@@ -618,7 +617,7 @@ namespace Dodge
 							gamerTagRemote.avatarDirectionData = packetReader.ReadSingle();
 							gamerTagRemote.avatarJumpingData = packetReader.ReadBoolean();
 							gamerTagRemote.livesData = packetReader.ReadInt16();
-							gamerTagRemote.scoreData = packetReader.ReadInt16();
+							gamerTagRemote.scoreData = packetReader.ReadInt32();
 
 							if (remoteGamer.IsTalking == true)
 							{

@@ -21,7 +21,7 @@ namespace Dodge.Tests
         // The one container folder the game makes under SavedGames when it chooses the save device
         public static string SaveFolder => Directory.GetDirectories("SavedGames").Single();
 
-        public static string Play(string script, bool fullGame = false, bool keepSaves = false)
+        public static string Play(string script, bool fullGame = false, bool keepSaves = false, Action<Game1> setup = null)
         {
             if (!keepSaves && Directory.Exists("SavedGames")) Directory.Delete("SavedGames", true);
             StringWriter output = new StringWriter();
@@ -32,6 +32,7 @@ namespace Dodge.Tests
             {
                 using (Game1 game = new Game1())
                 {
+                    if (setup != null) setup(game);
                     game.Run();
                 }
             }

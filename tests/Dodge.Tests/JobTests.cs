@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Net;
 using Xunit;
@@ -221,6 +223,60 @@ namespace Dodge.Tests
             int leave = GameRun.FrameOf(output, "End Game? | End Game? | [box] | Yes | Yes | Disconnect From Game", play);
             Assert.True(leave > play);
             Assert.True(GameRun.FrameOf(output, "screen: [menuBG] | Main Menu", leave) > leave);
+        }
+
+        /// <summary>A host and a third gamer beside the game, each sending once a frame.</summary>
+        class Peers : GameComponent
+        {
+            readonly Networking host, third;
+            readonly AvatarDescription avatar = new AvatarDescription(new byte[1]);
+            readonly List<bool> none = new List<bool>();
+            int frame;
+
+            public Peers(Game game, Networking host, Networking third) : base(game)
+            {
+                this.host = host;
+                this.third = third;
+            }
+
+            public override void Update(GameTime gameTime)
+            {
+                // The host starts level 1 and ends the game at frame 900
+                short levelNo = (short)(++frame < 900 ? 1 : 0);
+                host.UpdateGame(frame / 60f, "Gamer2", avatar, Vector3.Zero, 0, false, 3, 500, levelNo, 0, 0, none, none, none, none);
+                third.UpdateGame(frame / 60f, "Gamer3", avatar, Vector3.Zero, 0, false, 3, 700, levelNo, 0, 0, none, none, none, none);
+            }
+        }
+
+        [Fact]
+        public void ClientKeepsEveryPlayersScoreWhenTheHostEndsTheGame()
+        {
+            Networking host = new Networking { createSessionRequest = true };
+            Networking third = new Networking { searchSessionRequest = true };
+            SignedInGamer gamer3 = Gamer.SignedInGamers[PlayerIndex.Three];
+            string output;
+            try
+            {
+                host.UpdateLobby(Gamer.SignedInGamers[PlayerIndex.Two], true);
+                third.UpdateLobby(gamer3, true);
+                third.UpdateLobby(gamer3, true);
+                third.joinSessionRequest = 0;
+                third.UpdateLobby(gamer3, true);
+                third.UpdateLobby(gamer3, true);
+                NetworkSession.SimulateInviteAccepted(host.networkSession, Gamer.SignedInGamers[PlayerIndex.One]);
+                output = GameRun.Play("wait 1000\n", fullGame: true, setup: game => game.Components.Add(new Peers(game, host, third)));
+            }
+            finally
+            {
+                host.networkSession.Dispose();
+                third.networkSession.Dispose();
+            }
+
+            // The host comes first in the session, so the third gamer's slot is filled after it
+            Assert.True(GameRun.FrameOf(output, "Host  Started  Game") > 0);
+            SaveData saved = Load(Path.Combine(GameRun.SaveFolder, "highScores.xml"));
+            Assert.Equal(new[] { 700, 500 }, saved.livePlayersScores.Take(2));
+            Assert.Equal(new[] { "Gamer3", "Gamer2" }, saved.livePlayersNames.Take(2));
         }
 
         [Fact]

@@ -108,9 +108,10 @@ namespace Dodge.Tests
                 List<bool> some = new List<bool> { true, false, true };
                 List<bool> nine = Enumerable.Repeat(true, 9).ToList();
 
-                for (int frame = 1; frame <= 400; frame++)
+                // Frame 541 sends gamer data, after both avatars are held, then a score past a short
+                for (int frame = 1; frame <= 541; frame++)
                 {
-                    host.UpdateGame(frame / 60f, "Gamer1", hostAvatar, new Vector3(10, 55, 300), 0.5f, true, 2, 1234, 3, 450, 2.5f, some, none, none, nine);
+                    host.UpdateGame(frame / 60f, "Gamer1", hostAvatar, new Vector3(10, 55, 300), 0.5f, true, 2, frame * 100, 3, 450, 2.5f, some, none, none, nine);
                     client.UpdateGame(frame / 60f, "Gamer2", clientAvatar, new Vector3(-20, 5, 250), -1, false, 1, 99, 3, 0, 0, none, none, none, none);
                 }
 
@@ -121,7 +122,7 @@ namespace Dodge.Tests
                 Assert.Equal(0.5f, hostSeen.avatarDirectionData);
                 Assert.True(hostSeen.avatarJumpingData);
                 Assert.Equal(2, hostSeen.livesData);
-                Assert.Equal(1234, hostSeen.scoreData);
+                Assert.Equal(54100, hostSeen.scoreData);
                 Assert.Equal(3, hostSeen.levelNoData);
                 Assert.Equal(new[] { true, false, true, false, false, false, false, false }, hostSeen.invicibleUpHitData);
                 Assert.Equal(new bool[8], hostSeen.lifeUpHitData);
