@@ -579,9 +579,6 @@ namespace Dodge
                         // If trial 
                         if (!trialMode)
                         {
-                            // Sound
-                            soundBank.PlayCue("select");
-
                             gameMode = GameMode.Solo;
                             // Hard turns practice mode on and opens level select rather than
                             // loading a level. Leaving level select turns it off again.

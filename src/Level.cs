@@ -733,10 +733,10 @@ namespace Dodge
                 float powerUpRotation = MathHelper.ToRadians((totalTime - powerUpTime) * 240);
                 float powerUpScale = Math.Max(0, (1.5f - (totalTime - powerUpTime)) / 1.5f);
                 Vector2 messagePowerUpSize = fontVeryLarge.MeasureString(powerUpMessage);
-                // The origin is scaled by the same factor as the text. Subtracting it from the
-                // anchor at 70% width and 40% height keeps the shrinking text around that point.
-                Vector2 messagePowerUpPosition = new Vector2(graphics.GraphicsDevice.Viewport.Width * 0.7f, graphics.GraphicsDevice.Viewport.Height * 0.4f) - (messagePowerUpSize / 2) * powerUpScale;
-                spriteBatch.DrawString(fontVeryLarge, powerUpMessage, messagePowerUpPosition, Color.Orange, powerUpRotation, (messagePowerUpSize / 2) * powerUpScale, powerUpScale, SpriteEffects.None, 0);
+                // The origin is the middle of the unscaled text and the position the anchor at 70%
+                // width and 40% height, so the text spins and shrinks around that point.
+                Vector2 messagePowerUpPosition = new Vector2(graphics.GraphicsDevice.Viewport.Width * 0.7f, graphics.GraphicsDevice.Viewport.Height * 0.4f);
+                spriteBatch.DrawString(fontVeryLarge, powerUpMessage, messagePowerUpPosition, Color.Orange, powerUpRotation, messagePowerUpSize / 2, powerUpScale, SpriteEffects.None, 0);
 
             }
         }

@@ -180,6 +180,9 @@ namespace Dodge
 					List<SignedInGamer> gamers = new List<SignedInGamer>();
 					gamers.Add(primaryGamer);
 
+					// The last search's sessions are released before they are replaced.
+					if (availableSessions != null)
+						availableSessions.Dispose();
 					if (xboxLive)
 						availableSessions = NetworkSession.Find(NetworkSessionType.PlayerMatch, gamers, null);
 					else

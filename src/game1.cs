@@ -222,14 +222,15 @@ namespace Dodge
         protected override void Initialize()
         {
             // base.Initialize runs first so the graphics device exists before the viewport is read
-            // for the aspect ratio. The preferred back buffer size set after it does not take
-            // effect until the device is reset.
+            // for the aspect ratio. The preferred back buffer size set after it takes effect when
+            // ApplyChanges resets the device.
             base.Initialize();
 
             // Use Multisampling
             graphics.PreferredBackBufferWidth = 1280;
             graphics.PreferredBackBufferHeight = 720;
             graphics.PreferMultiSampling = true;
+            graphics.ApplyChanges();
 
             // ViewPort
             float aspectRatio = (float)graphics.GraphicsDevice.Viewport.Width / (float)graphics.GraphicsDevice.Viewport.Height;

@@ -101,6 +101,17 @@ namespace Microsoft.Xna.Framework
         {
             GraphicsDevice = new GraphicsDevice(PreferredBackBufferWidth, PreferredBackBufferHeight);
         }
+
+        /// <summary>Resets the device to the preferred back buffer size.</summary>
+        public void ApplyChanges()
+        {
+            Viewport viewport = GraphicsDevice.Viewport;
+            viewport.Width = PreferredBackBufferWidth;
+            viewport.Height = PreferredBackBufferHeight;
+            GraphicsDevice.Viewport = viewport;
+            GraphicsDevice.PresentationParameters.BackBufferWidth = PreferredBackBufferWidth;
+            GraphicsDevice.PresentationParameters.BackBufferHeight = PreferredBackBufferHeight;
+        }
     }
 
     public class Game : IDisposable

@@ -194,9 +194,12 @@ namespace Microsoft.Xna.Framework.Net
         public int CurrentGamerCount { get; private set; }
     }
 
-    public class AvailableNetworkSessionCollection : ReadOnlyCollection<AvailableNetworkSession>
+    public class AvailableNetworkSessionCollection : ReadOnlyCollection<AvailableNetworkSession>, IDisposable
     {
         internal AvailableNetworkSessionCollection(IList<AvailableNetworkSession> sessions) : base(sessions) { }
+
+        /// <summary>A found session holds nothing here that needs releasing.</summary>
+        public void Dispose() { }
     }
 
     public class NetworkSession : IDisposable
